@@ -1,4 +1,5 @@
 using Microsoft.AspNetCore.Http;
+using Nop.Core;
 using Nop.Core.Domain.Common;
 using Nop.Core.Domain.Directory;
 using Nop.Core.Domain.Orders;
@@ -8,8 +9,6 @@ using Nop.Services.Common;
 using Nop.Services.Configuration;
 using Nop.Services.Customers;
 using Nop.Services.Directory;
-using Nop.Services.Events;
-using Nop.Services.Helpers;
 using Nop.Services.Localization;
 using Nop.Services.Orders;
 using Nop.Services.Payments;
@@ -180,10 +179,10 @@ namespace Nop.Plugin.Payments.GestPay
             try
             {
                 // ShopTransactionID echoes the shopTransactionId sent by PostProcessPaymentAsync,
-                // which is the order GUID. A missing node or non-GUID text throws here and is
-                // rethrown as TransactionException.
+                // which is the order GUID. A missing node, non-GUID text or an unknown order throws
+                // here and is rethrown as TransactionException.
                 orderGuid = new Guid(response.DecryptResult.SelectSingleNode("ShopTransactionID").InnerText);
-                order = await _orderService.GetOrderByGuidAsync(orderGuid);
+                order = await _orderService.GetOrderByGuidAsync(orderGuid) ?? throw new NopException("No order has this GUID");
             }
             catch (Exception exception)
             {

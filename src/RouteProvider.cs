@@ -19,7 +19,7 @@ namespace Nop.Plugin.Payments.GestPay
                 new { controller = "PaymentGestPay", action = "PaymentInfo" });
 
             // The ServerToServer and ServerToClient routes are the bank's return endpoints, which
-            // pass EndTransaction its serverToServer flag.
+            // both hand its result to EndTransactionAsync.
             routeBuilder.MapRoute("Plugin.Payments.GestPay.ServerToServer", "Plugins/PaymentGestPay/ServerToServer",
                 new { controller = "PaymentGestPay", action = "ServerToServer" });
 

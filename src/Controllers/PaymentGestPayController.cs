@@ -1,3 +1,4 @@
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Nop.Core;
@@ -103,10 +104,10 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
 
         /// <summary>
         /// Callback from the gateway's server. Query parameter "b" carries the encrypted result
-        /// handed to EndTransaction with the server-to-server flag set. Failures are only logged,
-        /// and an empty body is always returned.
+        /// handed to EndTransactionAsync. Failures are only logged, and an empty body is always
+        /// returned.
         /// </summary>
-        public ActionResult ServerToServer()
+        public async Task<ActionResult> ServerToServer()
         {
             // Throws if the plugin is missing or not active, so callbacks stop once the method is
             // disabled.
@@ -114,34 +115,40 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
                 !_paymentPluginManager.IsPluginActive(processor))
                 throw new NopException("GestPay module cannot be loaded");
 
-            var error = processor.EndTransaction(Request.Query["b"], true, out var orderId);
-            // An empty error string means the transaction was handled without error.
-            if (error != string.Empty)
-                _logger.Error($"GestPay ERROR for order #{orderId}: {error}");
+            try
+            {
+                await processor.EndTransactionAsync(Request.Query["b"]);
+            }
+            catch (TransactionException exception)
+            {
+                _logger.Error($"GestPay ERROR for order #{exception.OrderId}: {exception.Message}");
+            }
 
             return Content("");
         }
 
         /// <summary>
-        /// Customer's return from the gateway, using the same "b" parameter with the flag cleared.
+        /// Customer's return from the gateway, using the same "b" parameter.
         /// Success leads to the checkout completed page, anything else to the order details page
         /// for the same order.
         /// </summary>
-        public IActionResult ServerToClient()
+        public async Task<IActionResult> ServerToClient()
         {
             if (!(_paymentPluginManager.LoadPluginBySystemName("Payments.GestPay") is GestPayPaymentProcessor processor) ||
                 !_paymentPluginManager.IsPluginActive(processor))
                 throw new NopException("GestPay module cannot be loaded");
 
-            var error = processor.EndTransaction(Request.Query["b"], false, out var orderId);
-            if (error == string.Empty)
+            try
             {
+                var orderId = await processor.EndTransactionAsync(Request.Query["b"]);
                 //order completed
                 return RedirectToRoute("CheckoutCompleted", new { orderId });
             }
-
-            //order not completed
-            return RedirectToRoute("OrderDetails", new { orderId });
+            catch (TransactionException exception)
+            {
+                //order not completed
+                return RedirectToRoute("OrderDetails", new { orderId = exception.OrderId });
+            }
         }
 
         /// <summary>
