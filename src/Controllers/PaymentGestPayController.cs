@@ -58,6 +58,7 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
             model.AdditionalFee = _gestPayPaymentSettings.AdditionalFee;
             model.AdditionalFeePercentage = _gestPayPaymentSettings.AdditionalFeePercentage;
             model.ShopID = _gestPayPaymentSettings.ShopID;
+            model.ApiKey = _gestPayPaymentSettings.ApiKey;
 
             return View("~/Plugins/Payments.GestPay/Views/Configure.cshtml", model);
         }
@@ -90,6 +91,7 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
             _gestPayPaymentSettings.AdditionalFee = model.AdditionalFee;
             _gestPayPaymentSettings.AdditionalFeePercentage = model.AdditionalFeePercentage;
             _gestPayPaymentSettings.ShopID = model.ShopID;
+            _gestPayPaymentSettings.ApiKey = model.ApiKey;
 
             // Saved regardless of licence validity; only the test-mode value depends on it.
             _settingService.SaveSetting(_gestPayPaymentSettings);
@@ -154,7 +156,7 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
         /// <summary>
         /// The form is ignored; the customer is always sent to the home page.
         /// </summary>
-        public IActionResult CancelOrder(FormCollection form)
+        public IActionResult CancelOrder(IFormCollection form)
         {
             return RedirectToRoute("HomePage");
         }

@@ -27,5 +27,8 @@ namespace Nop.Plugin.Payments.GestPay.Models
 
         [NopResourceDisplayName("Plugins.Payments.GestPay.Fields.ShopID")]
         public string ShopID { get; set; }
+
+        [NopResourceDisplayName("Plugins.Payments.GestPay.Fields.ApiKey")]
+        public string ApiKey { get; set; }
     }
 }

@@ -2,7 +2,6 @@
 // each plug-in found under Plugins/, its class, its settings classes (loaded from the setting
 // service) and its dependency registrars, as the host does at start.
 using System;
-using System.IO;
 using System.Linq;
 using Autofac;
 using Autofac.Builder;
@@ -23,7 +22,8 @@ namespace Nop.Core.Infrastructure
 {
     public static class NopEngine
     {
-        public static void RegisterDependencies(ContainerBuilder builder)
+        /// <param name="pluginService">The plug-ins found under Plugins/; by default, read anew.</param>
+        public static void RegisterDependencies(ContainerBuilder builder, PluginService pluginService = null)
         {
             builder.RegisterGeneric(typeof(MemoryRepository<>)).SingleInstance();
             builder.RegisterType<SettingService>().As<ISettingService>().SingleInstance();
@@ -38,7 +38,7 @@ namespace Nop.Core.Infrastructure
             builder.RegisterType<OrderTotalCalculationService>().As<IOrderTotalCalculationService>().InstancePerLifetimeScope();
             builder.RegisterType<PaymentPluginManager>().As<IPaymentPluginManager>().InstancePerLifetimeScope();
 
-            var pluginService = new PluginService(Path.Combine(AppContext.BaseDirectory, "Plugins"));
+            pluginService ??= new PluginService();
             builder.RegisterInstance(pluginService).As<IPluginService>();
 
             foreach (var assembly in pluginService.GetPluginDescriptors().Select(descriptor => descriptor.PluginType.Assembly))

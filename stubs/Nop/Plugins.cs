@@ -63,9 +63,9 @@ namespace Nop.Services.Plugins
     {
         private readonly List<PluginDescriptor> _descriptors = [];
 
-        public PluginService(string pluginsPath)
+        public PluginService()
         {
-            foreach (var file in System.IO.Directory.GetFiles(pluginsPath, "plugin.json", SearchOption.AllDirectories))
+            foreach (var file in System.IO.Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Plugins"), "plugin.json", SearchOption.AllDirectories))
             {
                 var descriptor = JsonSerializer.Deserialize<PluginDescriptor>(File.ReadAllText(file));
                 var assembly = AppDomain.CurrentDomain.Load(Path.GetFileNameWithoutExtension(descriptor.FileName));
@@ -130,6 +130,7 @@ namespace Nop.Services.Payments
 
     public interface IPaymentMethod : IPlugin
     {
+        Task<ProcessPaymentRequest> GetPaymentInfoAsync(IFormCollection form);
         Task<ProcessPaymentResult> ProcessPaymentAsync(ProcessPaymentRequest processPaymentRequest);
         Task PostProcessPaymentAsync(PostProcessPaymentRequest postProcessPaymentRequest);
         Task<decimal> GetAdditionalHandlingFeeAsync(IList<ShoppingCartItem> cart);

@@ -67,16 +67,7 @@ public class BankTests(BankFixture fixture)
         using var store = new Store();
         await store.ConfigureAsync();
         var order = await store.PlaceOrderAsync();
-        fixture.Bank.Pays = true;
-        string result;
-        try
-        {
-            result = await BankFixture.PayAsync(await PostProcessAsync(store, order));
-        }
-        finally
-        {
-            fixture.Bank.Pays = false;
-        }
+        var result = await fixture.ResultOfPaymentAsync(await PostProcessAsync(store, order), pays: true);
         var bankTransactionId = fixture.Bank.Calls.Last(call => call.Action == "Page").Fields["BankTransactionID"];
 
         Assert.Equal(order.Id, await store.Get<GestPayPaymentProcessor>().EndTransactionAsync(result));
@@ -95,7 +86,7 @@ public class BankTests(BankFixture fixture)
         using var store = new Store();
         await store.ConfigureAsync();
         var order = await store.PlaceOrderAsync();
-        var result = await BankFixture.PayAsync(await PostProcessAsync(store, order));
+        var result = await fixture.ResultOfPaymentAsync(await PostProcessAsync(store, order));
 
         var exception = await Assert.ThrowsAsync<TransactionException>(() => store.Get<GestPayPaymentProcessor>().EndTransactionAsync(result));
 
