@@ -10,7 +10,8 @@ rm -f "$ca"
 dotnet stubs/GestPay/bin/Debug/net10.0/GestPay.dll --Bank:ShopLogin=GESPAY65987 --Bank:ApiKey=stand-in-api-key \
   --Bank:ProxyPort=5390 --Bank:CaFile="$ca" --Bank:ServerToServerUrl=$store/Plugins/PaymentGestPay/ServerToServer \
   --Bank:ReturnUrl=$store/Plugins/PaymentGestPay/ServerToClient &
-trap 'kill $!' EXIT
-while [ ! -s "$ca" ]; do sleep 0.2; done
+bank=$!
+trap 'kill $bank 2>/dev/null' EXIT
+while [ ! -s "$ca" ]; do kill -0 $bank || exit 1; sleep 0.2; done
 HTTPS_PROXY=http://127.0.0.1:5390 NO_PROXY=localhost,127.0.0.1 SSL_CERT_FILE="$ca" \
   dotnet stubs/Host/bin/Debug/net10.0/Host.dll --urls $store
