@@ -8,4 +8,4 @@ var settings = configuration.GetSection("Bank").Get<BankSettings>();
 await using var bank = new Bank(settings);
 await bank.StartAsync();
 Console.WriteLine($"Bank stand-in: CONNECT front on 127.0.0.1:{settings.ProxyPort}, CA in {settings.CaFile}");
-await Task.Delay(Timeout.Infinite);
+await bank.WaitForShutdownAsync();
