@@ -111,8 +111,6 @@ namespace Nop.Services.Payments
     public abstract class PaymentResult
     {
         public IList<string> Errors { get; set; } = [];
-
-        public bool Success => Errors.Count == 0;
     }
 
     public class ProcessPaymentResult : PaymentResult

@@ -97,13 +97,20 @@ public class BankTests(BankFixture fixture)
     }
 
     [Fact]
-    public async Task AStringTheBankDidNotMakeThrowsWithNoOrder()
+    public async Task AStringTheBankDidNotMakeOrAnUnknownOrderThrowsWithNoOrder()
     {
+        using var otherStore = new Store();
+        await otherStore.ConfigureAsync();
+        var otherStoresResult = await fixture.ResultOfPaymentAsync(await PostProcessAsync(otherStore, await otherStore.PlaceOrderAsync()), pays: true);
         using var store = new Store();
         await store.ConfigureAsync();
 
-        var exception = await Assert.ThrowsAsync<TransactionException>(() => store.Get<GestPayPaymentProcessor>().EndTransactionAsync("forged"));
+        foreach (var result in new[] { "forged", otherStoresResult })
+        {
+            var exception = await Assert.ThrowsAsync<TransactionException>(() => store.Get<GestPayPaymentProcessor>().EndTransactionAsync(result));
 
-        Assert.Equal(0, exception.OrderId);
+            Assert.Equal(0, exception.OrderId);
+            Assert.Contains("Order not found.", exception.Message);
+        }
     }
 }
