@@ -1,7 +1,6 @@
 // Stand-in for the nopCommerce host's Nop.Core assembly: only the types and members the plug-in
 // and the host example call.
 using System;
-using System.Collections.Generic;
 using Autofac;
 using Microsoft.AspNetCore.Http;
 using Nop.Core.Configuration;

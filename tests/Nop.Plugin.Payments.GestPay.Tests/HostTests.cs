@@ -78,11 +78,14 @@ public class HostTests(BankFixture fixture)
     }
 
     [Fact]
-    public async Task PaymentInfoShowsTheRedirectionTip()
+    public async Task PaymentInfoAndCheckoutShowTheRedirectionTip()
     {
         var (_, body) = await GetAsync("/Plugins/PaymentGestPay/PaymentInfo");
+        var (_, checkout) = await GetAsync("/Store/Checkout");
 
         Assert.Contains("You will be redirected to GestPay site to complete the order.", body);
+        Assert.Contains("You will be redirected to GestPay site to complete the order.", checkout);
+        Assert.Contains("Payment method: You will be redirected to GestPay site to complete the payment", checkout);
     }
 
     [Fact]
