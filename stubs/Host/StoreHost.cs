@@ -30,8 +30,7 @@ public static class StoreHost
         var app = builder.Build();
         app.UseMvc(routes =>
         {
-            var routeProviders = pluginAssemblies.SelectMany(assembly => assembly.GetTypes())
-                .Where(type => typeof(IRouteProvider).IsAssignableFrom(type) && !type.IsAbstract)
+            var routeProviders = pluginAssemblies.SelectMany(NopEngine.FindClassesOfType<IRouteProvider>)
                 .Select(type => (IRouteProvider)Activator.CreateInstance(type));
             foreach (var routeProvider in routeProviders.OrderByDescending(routeProvider => routeProvider.Priority))
                 routeProvider.RegisterRoutes(routes);

@@ -2,7 +2,9 @@
 // each plug-in found under Plugins/, its class, its settings classes (loaded from the setting
 // service) and its dependency registrars, as the host does at start.
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Autofac;
 using Autofac.Builder;
 using Nop.Core.Configuration;
@@ -22,6 +24,12 @@ namespace Nop.Core.Infrastructure
 {
     public static class NopEngine
     {
+        /// <summary>
+        /// The classes of an assembly that can be created as a T.
+        /// </summary>
+        public static IEnumerable<Type> FindClassesOfType<T>(Assembly assembly) =>
+            assembly.GetTypes().Where(type => typeof(T).IsAssignableFrom(type) && !type.IsAbstract);
+
         /// <param name="pluginService">The plug-ins found under Plugins/; by default, read anew.</param>
         public static void RegisterDependencies(ContainerBuilder builder, PluginService pluginService = null)
         {
@@ -41,16 +49,16 @@ namespace Nop.Core.Infrastructure
             pluginService ??= new PluginService();
             builder.RegisterInstance(pluginService).As<IPluginService>();
 
-            foreach (var assembly in pluginService.GetPluginDescriptors().Select(descriptor => descriptor.PluginType.Assembly))
+            foreach (var assembly in pluginService.GetPluginDescriptors().Select(descriptor => descriptor.PluginType.Assembly).Distinct())
             {
-                builder.RegisterTypes(assembly.GetTypes().Where(type => typeof(IPlugin).IsAssignableFrom(type) && !type.IsAbstract).ToArray())
+                builder.RegisterTypes(FindClassesOfType<IPlugin>(assembly).ToArray())
                     .InstancePerLifetimeScope();
 
-                foreach (var settingsType in assembly.GetTypes().Where(type => typeof(ISettings).IsAssignableFrom(type) && !type.IsAbstract))
+                foreach (var settingsType in FindClassesOfType<ISettings>(assembly))
                     builder.RegisterComponent(RegistrationBuilder.ForDelegate(settingsType, (context, _) => context.Resolve<ISettingService>().LoadSetting(settingsType))
                         .InstancePerLifetimeScope().CreateRegistration());
 
-                var registrars = assembly.GetTypes().Where(type => typeof(IDependencyRegistrar).IsAssignableFrom(type) && !type.IsAbstract)
+                var registrars = FindClassesOfType<IDependencyRegistrar>(assembly)
                     .Select(type => (IDependencyRegistrar)Activator.CreateInstance(type));
                 foreach (var registrar in registrars.OrderBy(registrar => registrar.Order))
                     registrar.Register(builder, null, new NopConfig());

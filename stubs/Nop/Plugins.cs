@@ -9,6 +9,7 @@ using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 using Autofac;
 using Microsoft.AspNetCore.Http;
+using Nop.Core.Infrastructure;
 using Nop.Core.Domain.Orders;
 using Nop.Core.Domain.Payments;
 using Nop.Services.Plugins;
@@ -69,7 +70,7 @@ namespace Nop.Services.Plugins
             {
                 var descriptor = JsonSerializer.Deserialize<PluginDescriptor>(File.ReadAllText(file));
                 var assembly = AppDomain.CurrentDomain.Load(Path.GetFileNameWithoutExtension(descriptor.FileName));
-                descriptor.PluginType = assembly.GetTypes().Single(type => typeof(IPlugin).IsAssignableFrom(type) && !type.IsAbstract);
+                descriptor.PluginType = NopEngine.FindClassesOfType<IPlugin>(assembly).Single();
                 _descriptors.Add(descriptor);
             }
         }
