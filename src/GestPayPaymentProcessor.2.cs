@@ -141,15 +141,15 @@ namespace Nop.Plugin.Payments.GestPay
         /// </summary>
         private string GetCurrentShopId()
         {
-            // Lines are split on "\n" only, so with Windows line endings a bare ShopID keeps a
-            // trailing "\r"; lines with a comma are trimmed.
+            // Lines are split on "\n"; every ShopID is trimmed, which drops the "\r" left by
+            // Windows line endings.
             var configShopIds = _gestPayPaymentSettings.ShopID.Split("\n").Where(x => x.Trim() != string.Empty).ToList();
             var ShopIDs = new Dictionary<string, string>();
 
             foreach (var id in configShopIds)
             {
                 var domain = string.Empty;
-                var shopID = id;
+                var shopID = id.Trim();
 
                 if (id.Contains(","))
                 {
@@ -314,7 +314,7 @@ namespace Nop.Plugin.Payments.GestPay
 
                 // The redirect carries the ShopID in "a" and the encrypted payload in "b", the
                 // same "b" later passed to EndTransaction.
-                _httpContextAccessor.HttpContext.Response.Redirect(posUrl + $"?a={shopID}&b={encryptedString}", true);
+                _httpContextAccessor.HttpContext.Response.Redirect(posUrl + $"?a={shopID}&b={encryptedString}", false);
             }
             else
             {
