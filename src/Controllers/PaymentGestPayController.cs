@@ -85,6 +85,7 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
             else
             {
                 _gestPayPaymentSettings.UseSandbox = true;
+                model.UseSandbox = true;
                 model.UseSandboxEnabled = false;
             }
 

@@ -59,11 +59,11 @@ public class HostTests(BankFixture fixture)
     [Fact]
     public async Task ANonLocalRequestWithoutALicenceIsForcedToSandbox()
     {
-        await ConfigureAsync(Form(), "127.0.0.2");
+        var (_, saved) = await ConfigureAsync(Form(), "127.0.0.2");
         var (_, body) = await GetAsync("/Admin/PaymentGestPay/Configure", "127.0.0.2");
 
         Assert.True(Get<ISettingService>().GetSettingByKey<bool>("GestPayPaymentSettings.UseSandbox"));
-        Assert.Contains("name=\"UseSandbox\" value=\"true\" checked=\"checked\" disabled=\"disabled\"", body);
+        Assert.All(new[] { saved, body }, page => Assert.Contains("name=\"UseSandbox\" value=\"true\" checked=\"checked\" disabled=\"disabled\"", page));
     }
 
     [Fact]
