@@ -129,9 +129,7 @@ namespace Nop.Plugin.Payments.GestPay
             binding.Security.Mode = BasicHttpSecurityMode.Transport;
 
             var endpoint = new EndpointAddress(GetUrl(GestPayUrl.Service));
-            var serviceClient = new WSCryptDecryptSoapClient(binding, endpoint);
-
-            return serviceClient;
+            return new WSCryptDecryptSoapClient(binding, endpoint);
         }
 
         /// <summary>
@@ -194,7 +192,7 @@ namespace Nop.Plugin.Payments.GestPay
                         "\r\nDecrypted response: " + response);
             }
 
-            var transactionResult = response.DecryptResult.SelectSingleNode("TransactionResult").InnerText.ToUpper();
+            var transactionResult = response.DecryptResult.SelectSingleNode("TransactionResult").InnerText;
             //Success
             if (transactionResult.Trim().ToUpper() == "OK")
             {
@@ -230,7 +228,7 @@ namespace Nop.Plugin.Payments.GestPay
             }
                 
             //Fail
-            var erorr = response.DecryptResult.SelectSingleNode("ErrorCode").InnerText + " - " + response.DecryptResult.SelectSingleNode("ErrorDescription").InnerText;
+            var error = response.DecryptResult.SelectSingleNode("ErrorCode").InnerText + " - " + response.DecryptResult.SelectSingleNode("ErrorDescription").InnerText;
 
             // The failure note is shown to the customer and is added only while the order is
             // Pending. The exception below is thrown in every case.
@@ -240,7 +238,7 @@ namespace Nop.Plugin.Payments.GestPay
                 var note = new OrderNote
                 {
                     OrderId = order.Id,
-                    Note = "GestPay error: " + erorr,
+                    Note = "GestPay error: " + error,
                     DisplayToCustomer = true,
                     CreatedOnUtc = DateTime.UtcNow
                 };
@@ -250,7 +248,7 @@ namespace Nop.Plugin.Payments.GestPay
 
             // Carries order.Id so the caller can tell which order failed, unlike the lookup
             // failure above, which leaves OrderId at 0.
-            throw new TransactionException($"GestPay error for order <{order.Id}>: " + erorr, order.Id);
+            throw new TransactionException($"GestPay error for order <{order.Id}>: " + error, order.Id);
         }
 
         #endregion

@@ -114,7 +114,7 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
         {
             // Throws if the plugin is missing or not active, so callbacks stop once the method is
             // disabled.
-            if (!(_paymentPluginManager.LoadPluginBySystemName("Payments.GestPay") is GestPayPaymentProcessor processor) ||
+            if (!(_paymentPluginManager.LoadPluginBySystemName(GestPayPaymentProcessor.SystemName) is GestPayPaymentProcessor processor) ||
                 !_paymentPluginManager.IsPluginActive(processor))
                 throw new NopException("GestPay module cannot be loaded");
 
@@ -137,7 +137,7 @@ namespace Nop.Plugin.Payments.GestPay.Controllers
         /// </summary>
         public async Task<IActionResult> ServerToClient()
         {
-            if (!(_paymentPluginManager.LoadPluginBySystemName("Payments.GestPay") is GestPayPaymentProcessor processor) ||
+            if (!(_paymentPluginManager.LoadPluginBySystemName(GestPayPaymentProcessor.SystemName) is GestPayPaymentProcessor processor) ||
                 !_paymentPluginManager.IsPluginActive(processor))
                 throw new NopException("GestPay module cannot be loaded");
 
