@@ -522,7 +522,7 @@ namespace Nop.Plugin.Payments.GestPay
 
         #endregion
 
-        #region Properies
+        #region Properties
 
         /// <summary>
         /// Gets a value indicating whether capture is supported
